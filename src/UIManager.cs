@@ -195,6 +195,7 @@ public class UIManager : MonoBehaviour {
 
     public void NextLevel()
     {
+        Time.timeScale = 1;
         Application.LoadLevel("Game");
     }
 
