@@ -6,11 +6,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class Program {
 
-    public static List<GameObject> objects = new();
+    static List<GameObject> objects = new();
     public static MonoBehaviour manager;
 
     static void Main () {

@@ -8,7 +8,7 @@ namespace UnityEngine {
 
 public class GameObject {
     public string name;
-    public bool activeSelf = true;
+    public bool activeSelf;
     public List<Component> components = new();
     public GameObject (string name, bool active = true) { this.name = name; activeSelf = active; }
     public void SetActive (bool value) { activeSelf = value; }

@@ -100,10 +100,9 @@ public class GameTests {
     }
 
     [Theory]
-    [InlineData("Replay", "GameManager+")]
-    [InlineData("NextLevel", "GameManager+")]
     [InlineData("Back", "HomeManager+")]
     [InlineData("QuitToHome", "HomeManager+")]
+    // Replay and NextLevel load Game with time running in the time-out and level-clear tests.
     public void SceneMovesRunTime (string handler, string scene) {
         var state = Do("load Game", "Pause", handler);
         Assert.StartsWith(scene, state);
