@@ -100,12 +100,12 @@ public class GameTests {
     }
 
     [Theory]
-    [InlineData("Back", "HomeManager+")]
-    [InlineData("QuitToHome", "HomeManager+")]
+    [InlineData("Back")]
+    [InlineData("QuitToHome")]
     // Replay and NextLevel load Game with time running in the time-out and level-clear tests.
-    public void SceneMovesRunTime (string handler, string scene) {
+    public void SceneMovesRunTime (string handler) {
         var state = Do("load Game", "Pause", handler);
-        Assert.StartsWith(scene, state);
+        Assert.StartsWith("HomeManager+", state);
         Assert.EndsWith("timeScale 1", state);
     }
 
